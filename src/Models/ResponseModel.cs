@@ -1,0 +1,7 @@
+namespace Torvovex.Utilities.PaymentWidget.Models
+{
+    public abstract class ResponseModel<T>
+    {
+        public T Data { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Torvovex.Utilities.PaymentWidget.Models
+{
+    public class SuccessResponseModel<T> : ResponseModel<T>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Torvovex.Utilities.PaymentWidget.Models.BookingApi.Document
+{
+    public class DocumentTypeGetModel : StaticEntityModel
+    {
+    }
+}

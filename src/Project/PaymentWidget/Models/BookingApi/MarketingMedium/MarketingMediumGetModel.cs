@@ -1,0 +1,9 @@
+using Torvovex.Utilities.PaymentWidget.Models.BookingApi.Booking;
+
+namespace Torvovex.Utilities.PaymentWidget.Models.BookingApi.MarketingMedium
+{
+    public class MarketingMediumGetModel : StaticEntityModel
+    {
+        
+    }
+}

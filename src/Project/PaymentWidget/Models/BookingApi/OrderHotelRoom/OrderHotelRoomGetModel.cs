@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Torvovex.Utilities.PaymentWidget.Models.BookingApi.OrderHotelRoom
+{
+    public class OrderHotelRoomGetModel : OrderHotelRoomModel
+    {
+        public long Id { get; set; }
+
+        public List<long> ParticipantIds { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using Torvovex.Utilities.PaymentWidget.Models.BookingApi.OrderStatus;
+using Torvovex.Utilities.PaymentWidget.Models.BookingApi.OrderTransition;
+
+namespace Torvovex.Utilities.PaymentWidget.Models.BookingApi.OrderStatusTransition
+{
+    public class OrderStatusTransitionGetModel
+    {
+        public long Id { get; set; }
+
+        public OrderStatusModel Status { get; set; }
+        public OrderTransitionModel Transition { get; set; }
+    }
+}

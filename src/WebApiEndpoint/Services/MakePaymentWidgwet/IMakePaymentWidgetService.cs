@@ -1,0 +1,7 @@
+namespace Torvovex.Utilities.PaymentWidget.Services.MakePaymentWidgwet
+{
+    public interface IMakePaymentWidgetService
+    {
+        string MakePaymentWidgetHtml(string action = "/Home/Subscribe");
+    }
+}
