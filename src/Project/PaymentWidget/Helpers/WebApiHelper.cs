@@ -59,10 +59,10 @@ namespace Torvovex.Utilities.PaymentWidget.Helpers
             this.client = new HttpClient();
         }
 
-        public WebApiHelper(string username, string password)
+        public WebApiHelper(string apiUsername, string apiPassword)
         {
             client = new HttpClient();
-            var byteArray = System.Text.Encoding.ASCII.GetBytes(username + ":" + password);
+            var byteArray = System.Text.Encoding.ASCII.GetBytes(apiUsername + ":" + apiPassword);
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", System.Convert.ToBase64String(byteArray));
             IConfiguration config = ConfigurationHelper.GetConfiguration();
             //**In case we need to lock with api key **//
@@ -71,14 +71,14 @@ namespace Torvovex.Utilities.PaymentWidget.Helpers
            
         }
 
-        public async Task<HttpResponseMessage> SendRequestAsync(Uri uri, REQUEST_TYPE requestType, string data = null)
+        public async Task<HttpResponseMessage> SendRequestAsync(Uri url, REQUEST_TYPE webReqType, string body = null)
         {
-            httpContent = data != null ? new StringContent(data, Encoding.UTF8, mediaTypes[MEDIA_TYPE.JSON]) : null;
+            httpContent = body != null ? new StringContent(body, Encoding.UTF8, mediaTypes[MEDIA_TYPE.JSON]) : null;
             requestMessage = new HttpRequestMessage()
             {
-                Method = requestMethods[requestType],
+                Method = requestMethods[webReqType],
                 Content = httpContent,
-                RequestUri = uri
+                RequestUri = url
             };
 
             responseMessage = await client.SendAsync(requestMessage).ConfigureAwait(false);

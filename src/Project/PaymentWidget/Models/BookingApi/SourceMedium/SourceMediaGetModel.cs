@@ -1,0 +1,6 @@
+namespace Torvovex.Utilities.PaymentWidget.Models.BookingApi.SourceMedium
+{
+    public class SourceMediaGetModel : StaticEntityModel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Torvovex.Utilities.PaymentWidget.Models.PaymentApi.Payment
+{
+    public class PaymentSessionDto
+    {
+    }
+}
