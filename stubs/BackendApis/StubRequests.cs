@@ -1,10 +1,15 @@
-// Part of the stand-in for the company's Payment API: the request bodies it reads, as the widget sends them.
+// Part of the stand-in for the company's Payment and Booking APIs: the request bodies it reads, as the widget sends them.
+using System;
 using System.Collections.Generic;
 
 namespace Torvovex.Stubs.BackendApis
 {
     public class PaymentRequest
     {
+        public string TransactionId { get; set; }
+
+        public long? StatusId { get; set; }
+
         public long? BookingId { get; set; }
 
         public decimal Amount { get; set; }
@@ -27,5 +32,16 @@ namespace Torvovex.Stubs.BackendApis
         public string TransactionId { get; set; }
 
         public string PData { get; set; }
+    }
+
+    public class BookingRequest
+    {
+        public long? CustomerId { get; set; }
+
+        public long? AgentId { get; set; }
+
+        public DateTime? BalanceDueDate { get; set; }
+
+        public StubNote Note { get; set; }
     }
 }
