@@ -1,14 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
 using Newtonsoft.Json.Linq;
 using Torvovex.Utilities.PaymentWidget.Exceptions;
 using Xunit;
@@ -73,6 +76,35 @@ namespace Torvovex.Utilities.PaymentWidget.Tests
             Assert.Equal(ResultUrl + payment["id"], response.Headers.Location.ToString());
             Assert.Equal(6, (int)payment["statusId"]);
             Assert.Contains(_backend.Logs.Entries, e => e.Message.StartsWith("Request Body:") && e.Message.Contains(paRes));
+        }
+
+        [Fact]
+        public async Task PostCallbackStillAuthenticatesWhenLoggingTheBodyFails()
+        {
+            var failingLog = new PaymentFlowTests(_backend, _backend.Widget.WithWebHostBuilder(builder => builder.ConfigureLogging(logging => logging.AddProvider(new FailingBodyLog()))));
+            var (md, paRes) = await failingLog.CreateWithHtmlFormAsync();
+
+            var response = await failingLog.PostCallbackAsync(("MD", md), ("PaRes", paRes));
+
+            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+            Assert.Equal(6, (int)(await _backend.StandInPaymentAsync(md))["statusId"]);
+        }
+
+        /// <summary>A log that fails on every write of the request body, as a full disk would.</summary>
+        private sealed class FailingBodyLog : ILoggerProvider, ILogger
+        {
+            public ILogger CreateLogger(string categoryName) => categoryName.EndsWith("LogRequestBodyAttribute") ? this : NullLogger.Instance;
+
+            public IDisposable BeginScope<TState>(TState state) => null;
+
+            public bool IsEnabled(LogLevel logLevel) => true;
+
+            public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception, Func<TState, Exception, string> formatter)
+                => throw new IOException("No space left on device");
+
+            public void Dispose()
+            {
+            }
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
@@ -39,8 +40,10 @@ namespace Torvovex.Utilities.PaymentWidget.Tests
             var blob = cryptography.EncryptUrlSafe("key", Encoding.UTF8.GetBytes("booking 42 paid in full by card on 2026-12-10"));
             var cipherStart = blob.LastIndexOf('.') + 1;
             var tampered = blob[..cipherStart] + (blob[cipherStart] == 'A' ? 'B' : 'A') + blob[(cipherStart + 1)..];
+            var ivTampered = (blob[0] == 'A' ? 'B' : 'A') + blob[1..];
 
             Assert.Equal("Signature mismatch", Assert.Throws<CryptographicException>(() => cryptography.DecryptUrlSafe("key", tampered)).Message);
+            Assert.Equal("Signature mismatch", Assert.Throws<CryptographicException>(() => cryptography.DecryptUrlSafe("key", ivTampered)).Message);
             Assert.Throws<ArgumentException>(() => cryptography.EncryptUrlSafe("key", Array.Empty<byte>()));
         }
 
@@ -51,6 +54,9 @@ namespace Torvovex.Utilities.PaymentWidget.Tests
 
             Assert.StartsWith("<form action=\"/payments/make\" class=\"make-payment__form\">", html);
             Assert.EndsWith("</form>", html);
+            var fields = Regex.Matches(html, "<(input|select) [^>]*>");
+            Assert.Equal(17, fields.Count);
+            Assert.All(fields, field => Assert.Matches(" name=\"\\w+\"", field.Value));
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace Torvovex.Utilities.PaymentWidget.Services.Cryptography
 
             var ciphertext = EncryptAes256Cbc(encryptionKey, iv, payload);
 
-            var signature = GetHmacSha1Signature(signingKey, ciphertext);
+            var signature = GetHmacSha1Signature(signingKey, iv.Concat(ciphertext).ToArray());
 
             var encrypted = SerializeCiphertext(iv, ciphertext, signature);
 
@@ -35,7 +35,7 @@ namespace Torvovex.Utilities.PaymentWidget.Services.Cryptography
 
             var (iv, ciphertext, signature) = DeserializeCiphertext(blob);
 
-            var ourSignature = GetHmacSha1Signature(signingKey, ciphertext);
+            var ourSignature = GetHmacSha1Signature(signingKey, iv.Concat(ciphertext).ToArray());
 
             if (!ourSignature.SequenceEqual(signature))
             {
