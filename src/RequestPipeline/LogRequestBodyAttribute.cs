@@ -16,15 +16,17 @@ namespace Torvovex.Utilities.PaymentWidget.RequestPipeline
         {
             try
             {
-                await LogRequest(context, next);
+                await LogRequest(context);
             }
             catch
             {
                 //ignored
             }
+
+            await base.OnActionExecutionAsync(context, next);
         }
 
-        private async Task LogRequest(ActionExecutingContext context, ActionExecutionDelegate next)
+        private async Task LogRequest(ActionExecutingContext context)
         {
             var logger = context.HttpContext.RequestServices.GetRequiredService<ILogger<LogRequestBodyAttribute>>();
             var request = context.HttpContext.Request;
@@ -36,8 +38,6 @@ namespace Torvovex.Utilities.PaymentWidget.RequestPipeline
 
             logger.LogInformation("Request Body: {Body}; Request Headers: {Headers}; Query: {Query}",
                 body, headers, query);
-
-            await base.OnActionExecutionAsync(context, next);
         }
 
         private static bool IsSensitiveHeader(string name)
