@@ -20,32 +20,32 @@ namespace Torvovex.Utilities.PaymentWidget.Services.MakePaymentWidgwet
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-first-name"" class=""form-label"">First Name*</label>
-                                    <input id = ""make-payment-first-name"" type=""text"" class=""input input_small"" placeholder=""John"">
+                                    <input id = ""make-payment-first-name"" name=""FirstName"" type=""text"" class=""input input_small"" placeholder=""John"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-last-name"" class=""form-label"">Last Name*</label>
-                                    <input id = ""make-payment-last-name"" type=""text"" class=""input input_small"" placeholder=""Brown"">
+                                    <input id = ""make-payment-last-name"" name=""LastName"" type=""text"" class=""input input_small"" placeholder=""Brown"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-booking-ref"" class=""form-label"">Booking Referance*</label>
-                                    <input id = ""make-payment-booking-ref"" type=""text"" class=""input input_small"" placeholder=""Located on your booking confirmation"">
+                                    <input id = ""make-payment-booking-ref"" name=""BookingRef"" type=""text"" class=""input input_small"" placeholder=""Located on your booking confirmation"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-amount"" class=""form-label"">Amount*</label>
-                                    <input id = ""make-payment-amount"" type=""text"" class=""input input_small"" placeholder=""Amount"">
+                                    <input id = ""make-payment-amount"" name=""Amount"" type=""text"" class=""input input_small"" placeholder=""Amount"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-contact-no"" class=""form-label"">Contact No*</label>
-                                    <input id = ""make-payment-contact-no"" type=""text"" class=""input input_small"">
+                                    <input id = ""make-payment-contact-no"" name=""ContactNo"" type=""text"" class=""input input_small"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-email"" class=""form-label"">Email*</label>
-                                    <input id = ""make-payment-email"" type=""email"" class=""input input_small"" placeholder=""sampleuser @mail.example"">
+                                    <input id = ""make-payment-email"" name=""Email"" type=""email"" class=""input input_small"" placeholder=""sampleuser @mail.example"">
                                 </div>
 
                             </div>
@@ -60,12 +60,12 @@ namespace Torvovex.Utilities.PaymentWidget.Services.MakePaymentWidgwet
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-card-holder-name"" class=""form-label"">Card Holder Name*</label>
-                                    <input id = ""make-payment-card-holder-name"" type=""text"" class=""input input_small"" placeholder=""Name as it appears on the card"">
+                                    <input id = ""make-payment-card-holder-name"" name=""CardHolderName"" type=""text"" class=""input input_small"" placeholder=""Name as it appears on the card"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-card-type"" class=""form-label"">Card Type*</label>
-                                    <select id = ""make-payment-card-type"" class=""input input_small"">
+                                    <select id = ""make-payment-card-type"" name=""CardType"" class=""input input_small"">
                                         <option value = """" selected disabled>Please select your card type</option>
                                         <option value = ""1"">Master credit</option>
                                         <option value = ""2"">Master debit</option>
@@ -79,17 +79,17 @@ namespace Torvovex.Utilities.PaymentWidget.Services.MakePaymentWidgwet
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-card-number"" class=""form-label"">Card Number*</label>
-                                    <input id = ""make-payment-card-number"" type=""text"" class=""input input_small"" placeholder=""0000  0000  0000  0000"">
+                                    <input id = ""make-payment-card-number"" name=""CardNumber"" type=""text"" class=""input input_small"" placeholder=""0000  0000  0000  0000"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-cvv"" class=""form-label"">CVV No*</label>
-                                    <input id = ""make-payment-cvv"" type=""text"" class=""input input_small"" placeholder=""123"">
+                                    <input id = ""make-payment-cvv"" name=""Cvv"" type=""text"" class=""input input_small"" placeholder=""123"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-exp"" class=""form-label"">Expiry Month & Year*</label>
-                                    <input id = ""make-payment-exp"" type=""text"" class=""input input_small"" placeholder=""08/22"">
+                                    <input id = ""make-payment-exp"" name=""Exp"" type=""text"" class=""input input_small"" placeholder=""08/22"">
                                 </div>
 
                             </div>
@@ -104,32 +104,32 @@ namespace Torvovex.Utilities.PaymentWidget.Services.MakePaymentWidgwet
 
                                 <div class=""make-payment__item"">
                                     <label for=""make-payment-address-1"" class=""form-label"">Address 1*</label>
-                                    <input id = ""make-payment-address-1"" type=""text"" class=""input input_small"">
+                                    <input id = ""make-payment-address-1"" name=""Address1"" type=""text"" class=""input input_small"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-address-2"" class=""form-label"">Address 2*</label>
-                                    <input id = ""make-payment-address-2"" type=""text"" class=""input input_small"">
+                                    <input id = ""make-payment-address-2"" name=""Address2"" type=""text"" class=""input input_small"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-address-3"" class=""form-label"">Address 3*</label>
-                                    <input id = ""make-payment-address-3"" type=""text"" class=""input input_small"">
+                                    <input id = ""make-payment-address-3"" name=""Address3"" type=""text"" class=""input input_small"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-city"" class=""form-label"">City*</label>
-                                    <input id = ""make-payment-city"" type=""text"" class=""input input_small"">
+                                    <input id = ""make-payment-city"" name=""City"" type=""text"" class=""input input_small"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_xs"">
                                     <label for=""make-payment-postal-code"" class=""form-label"">Postal Code*</label>
-                                    <input id = ""make-payment-postal-code"" type=""text"" class=""input input_small"">
+                                    <input id = ""make-payment-postal-code"" name=""PostalCode"" type=""text"" class=""input input_small"">
                                 </div>
 
                                 <div class=""make-payment__item make-payment__item_sm"">
                                     <label for=""make-payment-country"" class=""form-label"">Country*</label>
-                                    <select id = ""make-payment-country"" class=""input input_small"">
+                                    <select id = ""make-payment-country"" name=""Country"" class=""input input_small"">
                                         <option value = """" selected disabled>Select</option>
                                         <option value = ""1"">Country 1</option>
                                         <option value = ""2"">Country 2</option>
