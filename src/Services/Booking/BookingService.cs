@@ -54,9 +54,9 @@ namespace Torvovex.Utilities.PaymentWidget.Services.Booking
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                throw new UnexpectedException("Unknown error occured on create booking.");
+                throw new UnexpectedException("Unknown error occured on create booking.", ex);
             }
 
             if (error != null)
@@ -148,9 +148,9 @@ namespace Torvovex.Utilities.PaymentWidget.Services.Booking
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                throw new UnexpectedException("Unknown error occured on get booking.");
+                throw new UnexpectedException("Unknown error occured on get booking.", ex);
             }
 
             if (error != null)

@@ -48,9 +48,9 @@ namespace Torvovex.Utilities.PaymentWidget.Services.ClientService
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                throw new UnexpectedException("Unknown error occured on getting agent info.");
+                throw new UnexpectedException("Unknown error occured on getting agent info.", ex);
             }
 
             if (error != null)
@@ -90,9 +90,9 @@ namespace Torvovex.Utilities.PaymentWidget.Services.ClientService
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                throw new UnexpectedException("Unknown error occured on getting customer info.");
+                throw new UnexpectedException("Unknown error occured on getting customer info.", ex);
             }
 
             if (error != null)
