@@ -397,9 +397,9 @@ namespace Torvovex.Utilities.PaymentWidget.Services.Payment
 
                     if (responseMessage.IsSuccessStatusCode)
                     {
-                        var sucessResponse = JsonConvert.DeserializeObject<SuccessResponseModel<List<PaymentGetModel>>>(result);
+                        var successResponse = JsonConvert.DeserializeObject<SuccessResponseModel<List<PaymentGetModel>>>(result);
 
-                        return sucessResponse.Data;
+                        return successResponse.Data;
                     }
 
                     error = JsonConvert.DeserializeObject<ErrorResponseModel<List<PaymentGetModel>>>(result).Error;
@@ -471,9 +471,9 @@ namespace Torvovex.Utilities.PaymentWidget.Services.Payment
 
                     if (responseMessage.IsSuccessStatusCode)
                     {
-                        var sucessResponse = JsonConvert.DeserializeObject<SuccessResponseModel<PaymentGetModel>>(result);
+                        var successResponse = JsonConvert.DeserializeObject<SuccessResponseModel<PaymentGetModel>>(result);
 
-                        return sucessResponse.Data;
+                        return successResponse.Data;
                     }
 
                     error = JsonConvert.DeserializeObject<ErrorResponseModel<PaymentGetModel>>(result).Error;
@@ -541,9 +541,9 @@ namespace Torvovex.Utilities.PaymentWidget.Services.Payment
 
                     if (responseMessage.IsSuccessStatusCode)
                     {
-                        var sucessResponse = JsonConvert.DeserializeObject<SuccessResponseModel<List<PaymentGetModel>>>(result);
+                        var successResponse = JsonConvert.DeserializeObject<SuccessResponseModel<List<PaymentGetModel>>>(result);
 
-                        return sucessResponse.Data;
+                        return successResponse.Data;
                     }
 
                     error = JsonConvert.DeserializeObject<ErrorResponseModel<List<PaymentGetModel>>>(result).Error;
