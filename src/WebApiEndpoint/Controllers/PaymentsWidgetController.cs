@@ -40,12 +40,12 @@ namespace Torvovex.Utilities.PaymentWidget.Controllers
         private const string PaymentIdFlag = "trId";
 
         public PaymentsWidgetController(
-            ICachedService memcachedClient,
+            ICachedService cachedService,
             IPaymentService paymentService,
             IOptionsSnapshot<PaymentWidgetSettings> paymentWidgetSettings,
             ILogger<PaymentsWidgetController> logger)
         {
-            _cachedService = memcachedClient;
+            _cachedService = cachedService;
             _logger = logger ?? NullLogger<PaymentsWidgetController>.Instance;
             _paymentService = paymentService;
             _paymentWidgetSettings = paymentWidgetSettings;
